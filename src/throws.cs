@@ -254,6 +254,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             arrow2.transform.localScale = new Vector3(1, 1, 1);
             angle1 = 0;
             beilv = 0;
+            firebtn = false;
             for (int i = 0; i < aimarr.Length; i++)
             {
                 aimarr[i].gameObject.SetActive(true);
