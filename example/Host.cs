@@ -20,7 +20,7 @@ public static class Host
         buttons.Clear();
         Resources.prefabs["choosep"] = Menu;
         Resources.prefabs["storypad"] = Story;
-        Resources.prefabs["pausep"] = () => Panel("pausep", "back");
+        Resources.prefabs["pausep"] = () => Panel("pausep", true);
         Resources.prefabs["winpanel"] = Win;
         Resources.prefabs["losepanel"] = () => Panel("losepanel");
         for (int n = 1; n <= 30; n++)
@@ -173,13 +173,13 @@ public static class Host
     }
 
     // The pause, win and lose panels: a pausefunc that removes the panel, with its buttons.
-    static GameObject Panel(string name, params string[] more)
+    static GameObject Panel(string name, bool back = false)
     {
         var root = Obj(name, null);
         var pause = root.AddComponent<pausefunc>();
         pause.fatherobj = root;
         Button("menu", root.transform, pause.menufunc);
-        if (more.Length > 0) Button(more[0], root.transform, pause.backfunc);
+        if (back) Button("back", root.transform, pause.backfunc);
         return root;
     }
 
