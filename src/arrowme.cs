@@ -22,12 +22,12 @@ public class arrowme : MonoBehaviour
 	void Update () {
         if (selfcontrol&&(gameObject.active == true))
         {
-            // Skipping zero x velocity avoids dividing by zero; the last rotation is kept.
+            // With zero x velocity the last rotation is kept.
             if (myrigid.velocity.x != 0)
             {
-                // Atan of vy/vx gives only -90..90 degrees, so an arrow flying left faces as if
-                // flying right; e.g. velocity (-1, 1) gives -45.
-                float myangle = Mathf.Atan(myrigid.velocity.y / myrigid.velocity.x) / 3.1415926f * 180;
+                // Atan2 gives the full -180..180 degrees, so an arrow flying left faces left; e.g.
+                // velocity (-1, 1) gives 135.
+                float myangle = Mathf.Atan2(myrigid.velocity.y, myrigid.velocity.x) / 3.1415926f * 180;
                 gameObject.transform.localRotation = Quaternion.Euler(0, 0, myangle);
             }
         }

@@ -286,10 +286,10 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
                         aimarr[i].gameObject.SetActive(true);
                     }
                 }
-                if (newv.y > oldv.y)
+                if (newv.y >= oldv.y)
                 {
-                    // A drag up and to the left gives an angle above 90. Taking off 180 makes it
-                    // negative, and the clamp below then pins it to 0, a flat shot.
+                    // A drag up and to the left gives an angle above 90, and a level one 180.
+                    // Taking off 180 makes it 0 or less, and the clamp below then pins it to 0.
                     tmpangle -= 180;
 
                 }
@@ -366,6 +366,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
                 if(!guidebtn)
                 {
                     transform.parent.BroadcastMessage("guideoff");
+                    guidebtn = true;
                 }
                 soundobj.SendMessage("playsound", 5);
                 touchbtn = false;
