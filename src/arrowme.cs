@@ -27,7 +27,7 @@ public class arrowme : MonoBehaviour
             {
                 // Atan2 gives the full -180..180 degrees, so an arrow flying left faces left; e.g.
                 // velocity (-1, 1) gives 135.
-                float myangle = Mathf.Atan2(myrigid.velocity.y, myrigid.velocity.x) / 3.1415926f * 180;
+                float myangle = Mathf.Atan2(myrigid.velocity.y, myrigid.velocity.x) / Mathf.PI * 180;
                 gameObject.transform.localRotation = Quaternion.Euler(0, 0, myangle);
             }
         }
