@@ -56,12 +56,12 @@ public class choosepage : MonoBehaviour
         // All three stars are cleared first, because this runs again on each page change.
         for (int i = 0; i < 3; i++)
         {
-            stars[i].gameObject.SetActive(false);
+            stars[i].SetActive(false);
         }
         // Saved value must stay within 0..3; more than 3 runs past the stars array.
         for (int i = 0; i < starnum; i++)
         {
-            stars[i].gameObject.SetActive(true);
+            stars[i].SetActive(true);
         }
     }
 }

@@ -24,7 +24,7 @@ public class holefunc : MonoBehaviour {
         if(other.gameObject.tag=="arrow"&&(other.gameObject.GetComponent<arrowme>().holebtn[holenum] == false))
         {
             int targethole = Random.Range(0, otherhole.Length);
-            int targetholenum = otherhole[targethole].gameObject.GetComponent<holefunc>().holenum;
+            int targetholenum = otherhole[targethole].GetComponent<holefunc>().holenum;
             // holebtn must have an entry for every holenum in the level.
             other.gameObject.GetComponent<arrowme>().holebtn[targetholenum] = true;
             other.transform.localPosition = otherhole[targethole].transform.localPosition;

@@ -242,7 +242,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         {
             mousebtn = false;
             bigammo.gameObject.SetActive(false);
-            me.gameObject.SetActive(true);
+            me.SetActive(true);
             // Every shot starts from this fixed local launch point. OnPointerUp also places the
             // extra arrows here.
             me.transform.localPosition = new Vector2(-620, -260);
