@@ -17,7 +17,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
     public float beilv;
     public float sinme;
     public float cosme;
-    public int rand;
+    public int nextArrowColor;
     public Image bigammo;
     public Image littleammo;
     public arrowme arrowme1;
@@ -32,7 +32,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
     public Image arrow3;
     private int currentArrowColor;
     public GameObject fatherobj;
-    public Transform fahterpanel;
+    public Transform fatherpanel;
     public Image buffimage;
     public int mybuffid = 0;
     public GameObject skillBtns;
@@ -63,10 +63,10 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         {
             // Swaps the current color with the queued one, then refreshes every sprite that shows
             // the current color.
-            int tmp = rand;
-            rand = currentArrowColor;
+            int tmp = nextArrowColor;
+            nextArrowColor = currentArrowColor;
             currentArrowColor = tmp;
-            arrow3.sprite = Resources.Load<Sprite>("" + (rand + 20));
+            arrow3.sprite = Resources.Load<Sprite>("" + (nextArrowColor + 20));
             arrowme1.colornum = currentArrowColor;
             bigammo.sprite = Resources.Load<Sprite>("" + (currentArrowColor + 20));
             littleammo.sprite = Resources.Load<Sprite>("" + (currentArrowColor + 20));
@@ -95,13 +95,13 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         Debug.Log("total" + totalStar);
         transform.parent.BroadcastMessage("pausesetlvl", mylevel);
         rect = GameObject.Find("mycan").GetComponent<RectTransform>();
-        fahterpanel = GameObject.Find("mypanel").GetComponent<Transform>();
+        fatherpanel = GameObject.Find("mypanel").GetComponent<Transform>();
         arrow.SetActive(false);
         arrow2.SetActive(false);
         me.SetActive(false);
         // Draws the first color. ChangeColor moves it into the current arrow and then draws the
         // next one.
-        rand = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
+        nextArrowColor = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
         changeColor();
         arrowtxt.text = "left:" + arrownum;
         pointstxt.text = "" + points;
@@ -140,7 +140,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             {
                 GameObject winobj = (GameObject)Resources.Load("winpanel");
                 GameObject newwinobj = GameObject.Instantiate(winobj);
-                newwinobj.transform.SetParent(fahterpanel);
+                newwinobj.transform.SetParent(fatherpanel);
                 newwinobj.transform.localPosition = new Vector2(0, 0);
                 newwinobj.GetComponent<setpoints>().updateall(totalStar, arrownum, star3points, star2points, mylevel);
                 transform.parent.parent.BroadcastMessage("pausesetlvl", mylevel);
@@ -150,8 +150,8 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             {
                 // The queued next color may have just been exhausted, so it is redrawn from the
                 // remaining pool.
-                rand = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
-                arrow3.sprite = Resources.Load<Sprite>("" + (rand + 20));
+                nextArrowColor = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
+                arrow3.sprite = Resources.Load<Sprite>("" + (nextArrowColor + 20));
             }
         }
         int tmpnum = 0;
@@ -181,7 +181,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         {
             GameObject losepanel = (GameObject)Resources.Load("losepanel");
             GameObject newpaobj = GameObject.Instantiate(losepanel);
-            newpaobj.transform.SetParent(fahterpanel);
+            newpaobj.transform.SetParent(fatherpanel);
             newpaobj.transform.localPosition = new Vector2(0, 0);
             transform.parent.parent.BroadcastMessage("pausesetlvl", mylevel);
             Destroy(fatherobj);
@@ -193,20 +193,20 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             myrigid.gravityScale = 0;
             // The queued next color becomes the current arrow. A new next color is then drawn from
             // the colors that still have targets.
-            currentArrowColor = rand;
+            currentArrowColor = nextArrowColor;
             if(arrownum>1)
             {
                 if(colorrandarr.Count>0)
                 {
-                    rand = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
+                    nextArrowColor = colorrandarr[UnityEngine.Random.Range(0, colorrandarr.Count)];
                 }
                 else 
                 {
                     // With no colors left there is nothing to draw from, so 0 is used as a
                     // placeholder next color.
-                    rand = 0;
+                    nextArrowColor = 0;
                 }
-                arrow3.sprite = Resources.Load<Sprite>("" + (rand + 20));
+                arrow3.sprite = Resources.Load<Sprite>("" + (nextArrowColor + 20));
             }
             else
             {

@@ -58,7 +58,7 @@ public class LevelTests
     [Fact]
     public void ReleaseShootsAndTheNextColourComesUpWhenTheArrowEnds()
     {
-        int next = level.rand;
+        int next = level.nextArrowColor;
         Shoot();
         var body = Arrow.myrigid;
         Assert.Equal(98, body.gravityScale);
@@ -98,7 +98,7 @@ public class LevelTests
         Assert.Contains(Enumerable.Range(0, 5), i => Find("sound" + i).GetComponent<AudioSource>().isPlaying);
         Assert.True(Find("fire1").GetComponent<Animation>().isPlaying);
         Assert.Equal(new[] { Color.yellow, Color.red, Color.blue, Color.green }[colour], Find("fire1").GetComponent<Image>().color);
-        int next = level.rand;
+        int next = level.nextArrowColor;
         string other = Star(colour, false);
         Run("hit arrow " + other);
         Assert.NotNull(Find(other));
@@ -163,10 +163,10 @@ public class LevelTests
     [Fact]
     public void ChangeSwapsTheColoursButNotOnTheLastArrow()
     {
-        int current = Arrow.colornum, next = level.rand;
+        int current = Arrow.colornum, next = level.nextArrowColor;
         Run("click change");
         Assert.Equal(next, Arrow.colornum);
-        Assert.Equal(current, level.rand);
+        Assert.Equal(current, level.nextArrowColor);
         Assert.Equal("2" + next, Find("ammo").GetComponent<Image>().sprite.name);
         for (int i = 0; i < 7; i++) Run("down 0 0", "drag -100 -100", "up -100 -100", "hit arrow ground");
         current = Arrow.colornum;
