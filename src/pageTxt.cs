@@ -32,16 +32,16 @@ public class pageTxt : MonoBehaviour {
             pagenum = 0;
         }
         mytxt.text = (pagenum + 1) + "/2";
-        int tensnum, gewei;
+        int tensnum, onesnum;
         for (int i = 0; i < imagearr.Length/2; i++)
         {
             // Level numbers are drawn as two digit sprites; page 1 slot 4 gives level 20, sprites
             // "52" and "50".
             tensnum = (pagenum * 15 + i + 1) / 10;
-            gewei = (pagenum * 15 + i + 1) % 10;
+            onesnum = (pagenum * 15 + i + 1) % 10;
             imagearr[i * 2].sprite = Resources.Load<Sprite>("5"+tensnum);
 
-            imagearr[i * 2 + 1].sprite = Resources.Load<Sprite>("5" + gewei);
+            imagearr[i * 2 + 1].sprite = Resources.Load<Sprite>("5" + onesnum);
             // paraChoosePage needs at least as many entries as digit pairs.
             paraChoosePage[i].updateLevelStars(pagenum);
         }

@@ -154,19 +154,19 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
                 arrow3.sprite = Resources.Load<Sprite>("" + (nextArrowColor + 20));
             }
         }
-        int tmpnum = 0;
+        int leftStar = 0;
         for(int i=0;i<colorsTotalNum.Length;i++)
         {
-            tmpnum += colorsTotalNum[i];
+            leftStar += colorsTotalNum[i];
         }
         for(int i=0;i<clouds.Length;i++)
         {
             // Fraction of targets still standing. Cloud i fades once this drops to
             // (i+1)/(clouds+1) or lower. With 5 clouds, that happens at 5/6, 4/6, …, 1/6. Each
             // cloud fades only once.
-            float tmp = 1.0f * tmpnum / totalStar;
-            float tmpresult = 1.0f * (i+1) / (clouds.Length + 1);
-            if(tmp<=tmpresult && cloudsBtn[i]==false)
+            float leftRate = 1.0f * leftStar / totalStar;
+            float fadeRate = 1.0f * (i+1) / (clouds.Length + 1);
+            if(leftRate<=fadeRate && cloudsBtn[i]==false)
             {
                 cloudsBtn[i] = true;
                 clouds[i].CrossFadeAlpha(0.0f, 1f, true);
