@@ -138,7 +138,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             }
             if(colorrandarr.Count==0)
             {
-                GameObject winobj = (GameObject)Resources.Load("winpanel");
+                GameObject winobj = Resources.Load<GameObject>("winpanel");
                 GameObject newwinobj = GameObject.Instantiate(winobj);
                 newwinobj.transform.SetParent(fatherpanel);
                 newwinobj.transform.localPosition = new Vector2(0, 0);
@@ -179,7 +179,7 @@ public class throws : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         // hit on the final arrow has to be processed before this is called.
         if(arrownum==0)
         {
-            GameObject losepanel = (GameObject)Resources.Load("losepanel");
+            GameObject losepanel = Resources.Load<GameObject>("losepanel");
             GameObject newpaobj = GameObject.Instantiate(losepanel);
             newpaobj.transform.SetParent(fatherpanel);
             newpaobj.transform.localPosition = new Vector2(0, 0);

@@ -72,7 +72,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         public static readonly HashSet<string> sprites = new HashSet<string>();
 
-        public static Object Load(string path) =>
+        static Object Load(string path) =>
             prefabs.TryGetValue(path, out var build) ? new GameObject(path, build)
             : sprites.Contains(path) ? new Sprite { name = path } : (Object)null;
 
